@@ -1,0 +1,12 @@
+namespace AnimationOrTween
+{
+    /// <summary>
+    /// Signs follow Direction: -1 acts after reverse, 1 after forward.
+    /// </summary>
+    public enum DisableCondition
+    {
+        DisableAfterReverse = -1,
+        DoNotDisable = 0,
+        DisableAfterForward = 1,
+    }
+}

@@ -1,0 +1,26 @@
+public class URL
+{
+    static string URL_ROOT = "http://203.0.113.10:50001/";
+    static string GetServerTime_URL = "server_time/";
+    static string PosGameEvent_URL = "app/event/";
+
+    /// <summary>
+    /// Each property joins URL_ROOT, which ends in a slash, with a relative path.
+    /// </summary>
+    public static string GetServerTimer
+    {
+        get
+        {
+            return URL_ROOT + GetServerTime_URL;
+        }
+    }
+
+    public static string PosGameEvent
+    {
+        get
+        {
+            return URL_ROOT + PosGameEvent_URL;
+        }
+    }
+    
+}
