@@ -49,3 +49,46 @@ public class EventDictionary<ID>
         }
     }
 }
+
+public class EventDictionary<ID, T>
+{
+    private Dictionary<ID, System.Action<T>> mBuffer;
+
+    private EventDictionary()
+    {
+        mBuffer = new Dictionary<ID, System.Action<T>>();
+    }
+    static public EventDictionary<ID, T> Create()
+    {
+        return new EventDictionary<ID, T>();
+    }
+
+    public void RegistEvent(ID id, System.Action<T> act) {
+        if (mBuffer.ContainsKey(id)) {
+            mBuffer[id] += act;
+        }
+        else
+        {
+            mBuffer.Add(id, act);
+        }
+    }
+
+    public void RemoveEvent(ID id, System.Action<T> act)
+    {
+        if (mBuffer.ContainsKey(id))
+        {
+            mBuffer[id] -= act;
+            if (mBuffer[id] == null)
+            {
+                mBuffer.Remove(id);
+            }
+        }
+    }
+
+    public void Execute(ID id, T value) {
+        if (mBuffer.ContainsKey(id))
+        {
+            mBuffer[id].Invoke(value);
+        }
+    }
+}

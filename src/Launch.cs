@@ -7,10 +7,10 @@ using UnityEngine;
 /// </summary>
 public class Launch : MonoBehaviour
 {
-    public ObstacleTypeConfig _obstacleTypeConfig;
-    public ObstacleTypeListConfig _obstacleTypeListConfig;
+    public PillarElementTypeConfig _obstacleTypeConfig;
+    public PillarElementListConfig _obstacleTypeListConfig;
     public SkinConfig _skinConfig;
-    public CarModeListConfig _carModeListConfig;
+    public PillarElementListConfig _carModeListConfig;
     public SkinImageConfig _skinImageConfig;
 
     public static Launch Instance;
@@ -72,6 +72,7 @@ public class Launch : MonoBehaviour
 
         yield return null;
         GoldMgr.Instance.Init();
+        SoundManager.Instance.InitData();
 
         yield return null;
         SkinMgr.Instance.LoadSkinStatus();

@@ -53,7 +53,7 @@ public class ObstacleSpawner : MonoBehaviour
         {
             int type = _info.obstacleTypeIds[i];
             string obName = Launch.Instance._obstacleTypeConfig.GetObstacleTypeInfo(type).obName;
-            GameObject go = Launch.Instance._obstacleTypeListConfig.GetPrefab(obName);
+            GameObject go = Launch.Instance._obstacleTypeListConfig.GetElementPrefab(obName);
             go.transform.SetParent(transform);
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;

@@ -76,7 +76,7 @@ public class RPlayer : MonoBehaviour
             if (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0))
             {
                 // Bonus roads consume shells and stop at zero; normal roads fire without limit.
-                if ((_roadType == RoadType.BonusStage && shellNum > 0) || _roadType == RoadType.Normal) //奖励赛道保证shellNum大于0才能发射
+                if ((_roadType == RoadType.BonusStage && shellNum > 0) || _roadType == RoadType.normal) //奖励赛道保证shellNum大于0才能发射
                 {
                     _intervalTimer -= Time.deltaTime;
                     if (_intervalTimer < 0)

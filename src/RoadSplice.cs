@@ -2,12 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public enum RoadType
-{
-    smallFloor = 0, // 小平面
-    bigFloor = 1,   // 大平面
-}
-
 [System.Serializable]
 public class SpliceInfo {
     public int stageId = 0; // 编号
@@ -16,7 +10,7 @@ public class SpliceInfo {
     public int itemNum = 0; // 默认柱子数量
     public List<int> listElementTypeid;   // 排列柱子id数组
     public List<int> listObstacleTypeid; // 排列障碍物id数组
-    public RoadType roadType = RoadType.smallFloor;
+    public RoadType roadType = RoadType.normal;
     //1 ;6 ;小冲击;5 ;1,2,1,2,1;1,1,10,12,1;0
     public static SpliceInfo Parse(List<string> list)
     {

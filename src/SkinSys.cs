@@ -10,7 +10,7 @@ public class SkinSys : MonoBehaviour {
     [Header("汽车模型Pos")]
     public Transform carModePos;
 
-    CarModeListConfig __carModeListConfig;
+    PillarElementListConfig __carModeListConfig;
     SkinConfig _skinConfig;
 
     public GameObject carMode;
@@ -35,7 +35,7 @@ public class SkinSys : MonoBehaviour {
             // The previous model is destroyed first so only one stays under carModePos.
             Destroy(carMode);
         }
-        carMode = __carModeListConfig.GetCarMode(_skinConfig.GetSkinInfo(index).modeName);
+        carMode = __carModeListConfig.GetElementPrefab(_skinConfig.GetSkinInfo(index).modeName);
 
         carMode.transform.SetParent(carModePos);
         // Zeroing the local transform places the model exactly at carModePos whatever its own

@@ -14,6 +14,7 @@ public class UIWindowMount : AbstractUIWindow
 
     public UIWindowMount()
     {
+        _instance = this;
 
         mWindows = new Dictionary<UIWindowID, NewUIWindow>();
         mWindowsPath = new Dictionary<UIWindowID, string>()

@@ -1,6 +1,6 @@
 public class URL
 {
-    static string URL_ROOT = "http://203.0.113.10:50001/";
+    static string URL_ROOT = System.Environment.GetEnvironmentVariable("RING_SERVER_URL") ?? "http://203.0.113.10:50001/";
     static string GetServerTime_URL = "server_time/";
     static string PosGameEvent_URL = "app/event/";
 
