@@ -29,7 +29,10 @@ namespace UnityEngine
         /// <summary>Forgets the whole scene, as a new start of the program would.</summary>
         public static void Reset()
         {
-            objects.Clear();
+            foreach (GameObject go in objects.ToArray())
+            {
+                MarkDestroyed(go);
+            }
             errors.Clear();
             behaviours.Clear();
             coroutines.Clear();
@@ -111,11 +114,6 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
             {
                 bool active = go.activeInHierarchy && !c.destroyed;
-                if (c is Renderer r && r.visible != active)
-                {
-                    r.visible = active;
-                    SendToObject(go, active ? "OnBecameVisible" : "OnBecameInvisible");
-                }
                 if (c is not MonoBehaviour mb)
                 {
                     continue;
@@ -141,6 +139,14 @@ namespace UnityEngine
                         mb.StopAllCoroutines();
                     }
                     Send(mb, "OnDisable");
+                }
+            }
+            foreach (Renderer r in go.GetComponents<Renderer>())
+            {
+                if (r.visible != go.activeInHierarchy)
+                {
+                    r.visible = go.activeInHierarchy;
+                    SendToObject(go, r.visible ? "OnBecameVisible" : "OnBecameInvisible");
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
