@@ -111,6 +111,18 @@ public class RuleTests
     }
 
     [Fact]
+    public void ObstaclesTurnAtTheirRowsSpeedAndDirectionForever()
+    {
+        Play.Start();
+        SphereCollider obstacle = Play.Segment.obstacleSpawner.GetComponentInChildren<SphereCollider>();
+        Assert.Equal(180, GameScene.Angle(obstacle));
+        GameScene.Frames(50);
+        Assert.InRange(GameScene.Angle(obstacle), 149, 151);
+        GameScene.Frames(600);
+        Assert.InRange(GameScene.Angle(obstacle), 149, 151);
+    }
+
+    [Fact]
     public void EventDictionariesRunEachRegistrationUntilRemoved()
     {
         int runs = 0;
