@@ -7,9 +7,6 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
-        Acceleration,
-        Impulse,
         VelocityChange,
     }
 
@@ -18,7 +15,7 @@ namespace UnityEngine
         public Vector3 velocity;
         public int solverIterations = 6;
 
-        /// <summary>Only VelocityChange is used: it adds to the velocity at once.</summary>
+        /// <summary>VelocityChange adds to the velocity at once.</summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
             velocity = velocity + force;

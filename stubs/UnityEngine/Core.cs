@@ -73,10 +73,6 @@ namespace UnityEngine
         [NonSerialized] internal bool selfActive = true;
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -250,7 +246,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public int childCount

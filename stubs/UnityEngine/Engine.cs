@@ -82,11 +82,12 @@ namespace UnityEngine
                 }
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (Object o in destroyQueue.ToArray())
+            while (destroyQueue.Count > 0)
             {
+                Object o = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
                 DestroyNow(o);
             }
-            destroyQueue.Clear();
             frameCount++;
             time += deltaTime;
         }

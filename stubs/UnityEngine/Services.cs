@@ -245,7 +245,7 @@ namespace UnityEngine
     /// A real HTTP GET, or a POST of the form's fields; the request is made when the object is created,
     /// so it is done by the time a coroutine waits on it.
     /// </summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -285,10 +285,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !isDone; }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
