@@ -12,7 +12,6 @@ public partial class GameScene
 {
     const float RingRadius = 3f;
 
-    public GameObject launchGo;
     public GameObject sceneStart;
     public GameObject canvas;
     Transform prefabs;
@@ -116,11 +115,13 @@ public partial class GameScene
         var skinConfig = ScriptableObject.CreateInstance<SkinConfig>();
         skinConfig.resetData(Table("skins.txt"));
         var stageConfig = ScriptableObject.CreateInstance<RoadSpliceConfig>();
-        stageConfig.resetData(Table("stages.txt"));
+        List<List<string>> stages = Table("stages.txt");
+        stageConfig.resetData(stages);
         var elementConfig = ScriptableObject.CreateInstance<PillarElementConfig>();
         elementConfig.resetData(Table("pillar_elements.txt"));
         var obstacleTypeConfig = ScriptableObject.CreateInstance<PillarElementTypeConfig>();
-        obstacleTypeConfig.resetData(Table("obstacle_types.txt"));
+        List<List<string>> obstacleTypes = Table("obstacle_types.txt");
+        obstacleTypeConfig.resetData(obstacleTypes);
         var obstacleRows = Table("obstacles.txt").Select(ObstacleInfo.Parse).ToDictionary(o => o.obstacleId);
 
         // prefabs
@@ -130,7 +131,7 @@ public partial class GameScene
         var bricks = new[] { Brick("Brick_Light", mt01, brickBreak), Brick("Brick_Deep", mt02, brickBreak) };
 
         var obstacleList = ScriptableObject.CreateInstance<PillarElementListConfig>();
-        foreach (PillarElementTypeInfo type in Table("obstacle_types.txt").Select(PillarElementTypeInfo.Parse))
+        foreach (PillarElementTypeInfo type in obstacleTypes.Select(PillarElementTypeInfo.Parse))
         {
             obstacleTrigger ob = Prefab<obstacleTrigger>(prefabs, type.obName);
             ob.particleGo = obstacleHit;
@@ -154,7 +155,7 @@ public partial class GameScene
         }
 
         var roadList = ScriptableObject.CreateInstance<roadListConfig>();
-        foreach (List<string> row in Table("stages.txt"))
+        foreach (List<string> row in stages)
         {
             SpliceInfo stage = stageConfig.GetStageInfo(int.Parse(row[0]));
             var infos = new List<RoadItemInfo>();
@@ -170,7 +171,7 @@ public partial class GameScene
         }
 
         // scene roots
-        launchGo = Root("Launch");
+        GameObject launchGo = Root("Launch");
         Launch launch = launchGo.AddComponent<Launch>();
         launch._obstacleTypeConfig = obstacleTypeConfig;
         launch._obstacleTypeListConfig = obstacleList;

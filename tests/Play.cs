@@ -78,7 +78,8 @@ static class Play
         int start = Engine.frameCount;
         while (!until() && Engine.frameCount - start < maxFrames)
         {
-            GameScene.Frames(Clear(60) ? 6 : 1, Clear(60));
+            bool clear = Clear(60);
+            GameScene.Frames(clear ? 6 : 1, clear);
         }
         GameScene.Frames(1);
     }
