@@ -137,11 +137,11 @@ public class MainWindow : MonoBehaviour
         while (list.Count < num)
         {
             int nValue = Random.Range(0, 36);
-            list.Add(nValue);
             if (list.Contains(nValue))
             {
                 Debug.LogError("nValue == " + nValue);
             }
+            list.Add(nValue);
             i++;
         }
         return list;

@@ -34,6 +34,9 @@ public class RPlayer : MonoBehaviour
     //搓弹计时器
     private float _intervalTimer;
 
+    //松开鼠标后连击归0的协程
+    private Coroutine _comboReset;
+
     private Animation animation;
 
     SkinSys _skinSys;
@@ -120,12 +123,17 @@ public class RPlayer : MonoBehaviour
 
         fire_prev = fire;
 
+        if (fire_down && _comboReset != null)
+        {
+            StopCoroutine(_comboReset);
+        }
+
         // On release the timer is set below zero so the next hold fires at once, and the combo
-        // resets 0.3 s later.
+        // resets 0.3 s later unless the button is pressed again before then.
         if (fire_up)
         {
             _intervalTimer = -1;
-            StartCoroutine(Delay(0.3f)); //松开鼠标0.3秒后归0
+            _comboReset = StartCoroutine(Delay(0.3f)); //松开鼠标0.3秒后归0
             animation.Stop("FireBall");
             animation.CrossFade("idle", 0.0f);
         }

@@ -61,8 +61,7 @@ public class SkinConfig : AbstractConfig {
     }
 
     /// <summary>
-    /// _dicPassLevel is created only together with _dic and is never cleared, so a second call
-    /// keeps old level entries, overwritten only where the same level appears again.
+    /// Rebuilds _dic and _dicPassLevel from the current rows, so a second call drops old entries.
     /// </summary>
     public override void initDict()
     {
@@ -74,6 +73,7 @@ public class SkinConfig : AbstractConfig {
         else
         {
             _dic.Clear();
+            _dicPassLevel.Clear();
         }
         foreach (var item in _skinItemInfos)
         {

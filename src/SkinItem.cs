@@ -78,6 +78,7 @@ public class SkinItem : MonoBehaviour {
             skinGroup.SelectItem(index - 1);
             SkinSys.Instance.SetSkinComponent(index);
             refresh();
+            selectRefresh(true);
             return;
         }
         else

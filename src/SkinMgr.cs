@@ -197,15 +197,15 @@ public class SkinMgr
             if (dicSkinVedioNums.ContainsKey(iSkinIndex))
             {
                 dicSkinVedioNums[iSkinIndex]++;
-
-                if (GetSkinVedioNum(iSkinIndex) <= 0)
-                {
-                    AddSkin(iSkinIndex);
-                }
             }
             else
             {
                 dicSkinVedioNums.Add(iSkinIndex, 1);
+            }
+
+            if (GetSkinVedioNum(iSkinIndex) <= 0)
+            {
+                AddSkin(iSkinIndex);
             }
         }
         // Saves even when nothing changed, and the callback runs for owned or non-video skins too.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -189,6 +190,11 @@ public class JobTests
         Assert.False(SkinMgr.Instance.isOwnSkin(4));
         scene.Run("click Video 2");
         Assert.True(SkinMgr.Instance.isOwnSkin(4));
+        // a video skin that needs a single watch unlocks on it
+        Launch.Instance._skinConfig.resetData(new List<List<string>> { "5;skin_05;2;0;car_05;1".Split(';').ToList() });
+        Launch.Instance._skinConfig.initDict();
+        scene.Run("click Video 2");
+        Assert.True(SkinMgr.Instance.isOwnSkin(5));
     }
 
     [Fact]
@@ -296,7 +302,7 @@ public class JobTests
         Assert.NotNull(Play.Find("ExitGameDlg"));
         Assert.True(SkinSys.Instance.carMode.GetComponent<RenderVis>().IsVisible);
         scene.Run("key LeftShift");
-        Assert.Equal(5, Play.Log.ToString().Split('\n').Count(l => l.StartsWith("log: nValue")));
+        Assert.DoesNotContain("log: nValue", Play.Log.ToString()); // the seeded draw has no repeat to log
         scene.Run("click Start");
         Assert.Equal(Color.green, Play.Find("Power").GetComponent<SliderColors>().target.color);
         scene.Run("key C");

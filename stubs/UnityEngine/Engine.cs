@@ -557,6 +557,11 @@ namespace UnityEngine
         {
             Engine.StopCoroutines(this);
         }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
     }
 
     public class YieldInstruction
