@@ -161,7 +161,7 @@ public partial class GameScene
             var infos = new List<RoadItemInfo>();
             for (int i = 0; i < stage.listElementTypeid.Count; i++)
             {
-                infos.Add(new RoadItemInfo(elementConfig.GetStageInfo(stage.listElementTypeid[i]), obstacleRows[stage.listObstacleTypeid[i]])
+                infos.Add(new RoadItemInfo(elementConfig.GetElementInfo(stage.listElementTypeid[i]), obstacleRows[stage.listObstacleTypeid[i]])
                 {
                     roadType = stage.roadType,
                     index = i,

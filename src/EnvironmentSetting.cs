@@ -69,7 +69,7 @@ public class EnvironmentSetting : MonoBehaviour
 	}
 	public PillarElementColor _curPEColors;
 
-	int timer = 0;
+	int colorCallCount = 0;
 
 	private void Awake()
 	{
@@ -114,21 +114,21 @@ public class EnvironmentSetting : MonoBehaviour
 		EnvSet envSet = listEnvSet[iEnvIndex];
 		// Steps through the colour sets in turn by the call counter, e.g. with 3 sets the calls
 		// use 0,1,2,0.
-		int randColorindex = timer % envSet.peColors.Count;
-		_curPEColors.lightColor = envSet.peColors[randColorindex].lightColor;
-		_curPEColors.deepColor = envSet.peColors[randColorindex].deepColor;
+		int colorIndex = colorCallCount % envSet.peColors.Count;
+		_curPEColors.lightColor = envSet.peColors[colorIndex].lightColor;
+		_curPEColors.deepColor = envSet.peColors[colorIndex].deepColor;
 		// 修改角色颜色
 		pillarElementMT_01.color = _curPEColors.lightColor;
-		pillarElementMT_01.SetColor("_EmissionColor", envSet.peColors[randColorindex].lightEmissionColor);
-		pillarElementMT_01.SetFloat("_Metallic", envSet.peColors[randColorindex].lightmetallic);
-		pillarElementMT_01.SetFloat("_Glossiness", envSet.peColors[randColorindex].lightsmoothness);
+		pillarElementMT_01.SetColor("_EmissionColor", envSet.peColors[colorIndex].lightEmissionColor);
+		pillarElementMT_01.SetFloat("_Metallic", envSet.peColors[colorIndex].lightmetallic);
+		pillarElementMT_01.SetFloat("_Glossiness", envSet.peColors[colorIndex].lightsmoothness);
 		pillarElementMT_02.color = _curPEColors.deepColor;
-		pillarElementMT_02.SetColor("_EmissionColor", envSet.peColors[randColorindex].deepEmissionColor);
-		pillarElementMT_02.SetFloat("_Metallic", envSet.peColors[randColorindex].deepmetallic);
-		pillarElementMT_02.SetFloat("_Glossiness", envSet.peColors[randColorindex].deepsmoothness);
+		pillarElementMT_02.SetColor("_EmissionColor", envSet.peColors[colorIndex].deepEmissionColor);
+		pillarElementMT_02.SetFloat("_Metallic", envSet.peColors[colorIndex].deepmetallic);
+		pillarElementMT_02.SetFloat("_Glossiness", envSet.peColors[colorIndex].deepsmoothness);
 
 		// Grows with each call; wraps only after int overflow, when the modulo can turn negative.
-		timer++;
+		colorCallCount++;
 	}
 
 	/// <summary>

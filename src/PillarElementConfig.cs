@@ -52,7 +52,7 @@ public class PillarElementConfig : AbstractConfig {
 		}
 	}
 
-	public PillarElementInfo GetStageInfo(int sId)
+	public PillarElementInfo GetElementInfo(int sId)
 	{
 		PillarElementInfo tInfo = null;
 		if (_dic == null)

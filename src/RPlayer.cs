@@ -133,13 +133,13 @@ public class RPlayer : MonoBehaviour
         if (fire_up)
         {
             _intervalTimer = -1;
-            _comboReset = StartCoroutine(Delay(0.3f)); //松开鼠标0.3秒后归0
+            _comboReset = StartCoroutine(DelayResetCombo(0.3f)); //松开鼠标0.3秒后归0
             animation.Stop("FireBall");
             animation.CrossFade("idle", 0.0f);
         }
     }
 
-    IEnumerator Delay(float time)
+    IEnumerator DelayResetCombo(float time)
     {
         yield return new WaitForSeconds(time);
         comboNum = 0;
