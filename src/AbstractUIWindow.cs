@@ -26,7 +26,7 @@ public class AbstractUIWindow : MonoBehaviour
     /// <summary>
     /// 获取prefab 通过prefab名字
     /// </summary>
-    public static GameObject GetPrefable(string path)
+    public static GameObject GetPrefab(string path)
     {
         return Resources.Load<GameObject>(path);
     }

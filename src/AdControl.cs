@@ -33,7 +33,7 @@ public class AdControl : MonoBehaviour {
         #if UNITY_EDITOR
         
         #elif UNITY_ANDROID
-		    AndroidUtil.Instance.UtiMethodVoidNoParam("HideAd");
+		    AndroidUtil.Instance.UtilMethodVoidNoParam("HideAd");
         #endif
     }
     /// <summary>

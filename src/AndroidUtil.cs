@@ -80,7 +80,7 @@ public class AndroidUtil {
             Debugger.Log(e.Message + ", method:" + method);
         }
     }
-    public void UtiMethodVoidNoParam(string method){
+    public void UtilMethodVoidNoParam(string method){
         try
         {
             util_object.Call(method);

@@ -13,7 +13,7 @@ public class CountDonw : MonoBehaviour
 
     public RevivelPanel revivePanel;
 
-    private float totoleTime;
+    private float totalTime;
     public float time = 3;
     public float showReviveTime = 2f;
     public Image image;
@@ -34,7 +34,7 @@ public class CountDonw : MonoBehaviour
     private void OnEnable()
     {
         time = 3;
-        totoleTime = time;
+        totalTime = time;
         GetComponent<Image>().sprite = Launch.isShowAD ? _sprite2 : _sprite1;
         StartCoroutine(CountDown());
 
@@ -51,8 +51,8 @@ public class CountDonw : MonoBehaviour
         while (time > 0)
         {
             time -= Time.deltaTime;
-            image.fillAmount = time / totoleTime;
-            if (totoleTime - time >= showReviveTime && !isTrigger)
+            image.fillAmount = time / totalTime;
+            if (totalTime - time >= showReviveTime && !isTrigger)
             {
                 isTrigger = true;
                 revivePanel.ShowContinueBtn();

@@ -22,7 +22,7 @@ public class CreateJewelEffects : MonoBehaviour
     /// Each call adds one effect under this transform. The clone is activated explicitly, so the
     /// template can stay inactive.
     /// </summary>
-    public void CreateJewelEf()
+    public void CreateJewelEffect()
     {
         GameObject gob = GameObject.Instantiate(jewelEffectPrefab);
         gob.transform.SetParent(transform);

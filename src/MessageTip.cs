@@ -14,7 +14,7 @@ public class MessageTip : MonoBehaviour
         tip = GetComponent<NewUITip>();
     }
 
-    private void UpDataInfo(Params.Params param)
+    private void UpdateInfo(Params.Params param)
     {
         // A null parameter leaves the text unchanged. 10 gives "获得10钻石！".
         if (param != null)
@@ -49,7 +49,7 @@ public class MessageTip : MonoBehaviour
     #region 回调
     private void cb_updateParam(Params.Params p)
     {
-        UpDataInfo(p);
+        UpdateInfo(p);
     }
     #endregion
 

@@ -13,7 +13,7 @@ public class NewUITip : AbstractUIWindow
     /// </summary>
     /// <param name="path"></param>
     /// <returns></returns>
-    public new static GameObject GetPrefable(string path)
+    public new static GameObject GetPrefab(string path)
     {
         // Looks under Resources/prefab/UI/, so a path "X" loads "prefab/UI/X". It hides the base
         // class's static method rather than overriding it.

@@ -13,7 +13,7 @@ public class NewUIWindow : AbstractUIWindow
     /// </summary>
     public static NewUIWindow Create(string path)
     {
-        GameObject go = Instantiate(GetPrefable(path));
+        GameObject go = Instantiate(GetPrefab(path));
         NewUIWindow w = go.GetComponent<NewUIWindow>();
         UIWindowMount.Mount(w.window, w);
         return w;

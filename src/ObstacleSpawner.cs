@@ -72,52 +72,52 @@ public class ObstacleSpawner : MonoBehaviour
     Ease GetEaseByShape(RotateShape shape)
     {
         // Shapes with no matching case fall back to linear.
-        Ease dotweemEase = Ease.Linear;
+        Ease ease = Ease.Linear;
         switch (shape)
         {
             case RotateShape.LinearTween:
-                dotweemEase = Ease.Linear;
+                ease = Ease.Linear;
                 break;
             case RotateShape.InOutBounce:
-                dotweemEase = Ease.InOutBounce;
+                ease = Ease.InOutBounce;
                 break;
             case RotateShape.OutBounce:
-                dotweemEase = Ease.OutBounce;
+                ease = Ease.OutBounce;
                 break;
             case RotateShape.InBounce:
-                dotweemEase = Ease.InBounce;
+                ease = Ease.InBounce;
                 break;
             case RotateShape.InOutElastic:
-                dotweemEase = Ease.InOutElastic;
+                ease = Ease.InOutElastic;
                 break;
             case RotateShape.OutElastic:
-                dotweemEase = Ease.OutElastic;
+                ease = Ease.OutElastic;
                 break;
             case RotateShape.InElastic:
-                dotweemEase = Ease.InElastic;
+                ease = Ease.InElastic;
                 break;
             case RotateShape.InOutBack:
-                dotweemEase = Ease.InOutBack;
+                ease = Ease.InOutBack;
                 break;
             case RotateShape.OutBack:
-                dotweemEase = Ease.OutBack;
+                ease = Ease.OutBack;
                 break;
             case RotateShape.InBack:
-                dotweemEase = Ease.InBack;
+                ease = Ease.InBack;
                 break;
             case RotateShape.InOutCirc:
-                dotweemEase = Ease.InOutCirc;
+                ease = Ease.InOutCirc;
                 break;
             case RotateShape.OutCirc:
-                dotweemEase = Ease.OutCirc;
+                ease = Ease.OutCirc;
                 break;
             case RotateShape.InCirc:
-                dotweemEase = Ease.InCirc;
+                ease = Ease.InCirc;
                 break;
             default:
                 break;
         }
-        return dotweemEase;
+        return ease;
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ public class PlayWindow : MonoBehaviour
     {
         // Score, gems and ammo are re-read every frame, so nothing needs to push updates here.
         _curScore.text = SceneControl.Instance.PlayScore.ToString();
-        _jewelText.text = SceneControl.Instance.Playcoin.ToString();
+        _jewelText.text = SceneControl.Instance.PlayCoin.ToString();
 
         if (Input.GetKeyDown(KeyCode.C))
         {
@@ -178,7 +178,7 @@ public class PlayWindow : MonoBehaviour
 
     public void CreateAwardJewelEffect()
     {
-        effetPartent.GetComponent<CreateJewelEffects>().CreateJewelEf();
+        effetPartent.GetComponent<CreateJewelEffects>().CreateJewelEffect();
     }
 
     //子弹

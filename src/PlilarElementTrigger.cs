@@ -82,10 +82,10 @@ public class PlilarElementTrigger : MonoBehaviour
     private void CreateParticle()
     {
         var go = GameObject.Instantiate(particleGo) as GameObject;
-        var particleGa = go.transform.GetChild(0).GetComponent<ParticleSystem>();
+        var particle = go.transform.GetChild(0).GetComponent<ParticleSystem>();
         // Gives the debris the brick's own material, so bonus bricks shatter in the bonus
         // material.
-        particleGa.GetComponent<Renderer>().material = transform.GetChild(0).GetComponent<MeshRenderer>().material;//添加先关材质
+        particle.GetComponent<Renderer>().material = transform.GetChild(0).GetComponent<MeshRenderer>().material;//添加先关材质
         go.transform.SetParent(null);
         go.transform.position = transform.position + new Vector3(0, 2, 0);
         go.SetActive(true);

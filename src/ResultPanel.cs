@@ -14,7 +14,7 @@ public class ResultPanel : MonoBehaviour
     {
         AdControl.Instance.ShowAd(AdLocation.result);
         // The coin count is captured when the panel opens; the double reward uses this value.
-        _playerCoin = SceneControl.Instance.Playcoin;
+        _playerCoin = SceneControl.Instance.PlayCoin;
         _curScore.text = SceneControl.Instance.PlayScore.ToString();
         _heighestScore.text = "最高分：" + SceneControl.Instance.historyMaxScore;
         _awardText.text = "x" + _playerCoin;

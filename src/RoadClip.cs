@@ -32,14 +32,14 @@ public class RoadClip : MonoBehaviour
     {
         // Reuses a RoadItemGround already on the spawn point, or adds one, so the level's item
         // data has somewhere to live.
-        RoadItemGround roadItemGround2 = roadItemGround.gameObject.GetComponent<RoadItemGround>(); ;
-        if (roadItemGround2 == null)
+        RoadItemGround ground = roadItemGround.gameObject.GetComponent<RoadItemGround>(); ;
+        if (ground == null)
         {
-            roadItemGround2 = roadItemGround.gameObject.AddComponent<RoadItemGround>();
+            ground = roadItemGround.gameObject.AddComponent<RoadItemGround>();
         }
         // The list is stored before cloning; RoadItemGround.ReturnRoadItems later pairs each child
         // piece with the entry at the same index.
-        roadItemGround2.roadItemInfos = list;
+        ground.roadItemInfos = list;
         foreach (var item in list)
         {
             // One road piece per list entry, 20 units apart along local z: three entries give

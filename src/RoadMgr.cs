@@ -46,11 +46,11 @@ public class RoadMgr : MonoBehaviour
     // 初始化数据
     void InitData()
     {
-        GenerateLeveRoad(SceneControl.Instance.CurLevel);
+        GenerateLevelRoad(SceneControl.Instance.CurLevel);
     }
 
     // 生成关卡路面(StageId:关卡[0-9])
-    void GenerateLeveRoad(int StageId)
+    void GenerateLevelRoad(int StageId)
     {
         // Levels past the prefab count wrap back into 1..count, e.g. with 10 prefabs level 11
         // gives 1 and level 20 gives 10.
@@ -120,7 +120,7 @@ public class RoadMgr : MonoBehaviour
     {
         RPlayer.Instance.InitData();
         // 生成新关卡
-        GenerateLeveRoad(SceneControl.Instance.CurLevel);
+        GenerateLevelRoad(SceneControl.Instance.CurLevel);
         // 重置数据-开始游戏
         SceneControl.Instance.isPlaying = true;
     }
@@ -131,7 +131,7 @@ public class RoadMgr : MonoBehaviour
         // 重置当前局数据
         SceneControl.Instance.ReStartGame();
         RPlayer.Instance.InitData();
-        GenerateLeveRoad(SceneControl.Instance.CurLevel);
+        GenerateLevelRoad(SceneControl.Instance.CurLevel);
     }
 
     public void ReVive()

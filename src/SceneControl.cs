@@ -63,7 +63,7 @@ public class SceneControl{
         }
     }
 
-    public int Playcoin
+    public int PlayCoin
     {
         get
         {

@@ -109,14 +109,14 @@ public class SkinConfig : AbstractConfig {
     }
 
     // 是否视屏解锁类型
-    public bool IsVedioType(int indx)
+    public bool IsVedioType(int index)
     {
         if (_dic == null)
         {
             initDict();
         }
 
-        if (_dic.ContainsKey(indx) && _dic[indx].getType == SkinType.vedio)
+        if (_dic.ContainsKey(index) && _dic[index].getType == SkinType.vedio)
         {
             return true;
         }

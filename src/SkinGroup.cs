@@ -11,13 +11,13 @@ public class SkinGroup : MonoBehaviour {
 
     public List<SkinItem> skinItems;
 
-    bool isCreat = false;
+    bool isCreated = false;
 
     // Use this for initialization
     void Start () {
 		// Items may already exist if GenerateSkinItem ran before Start, and building again would
 		// duplicate every cell.
-		if(isCreat)
+		if(isCreated)
         {
             return;
         }
@@ -76,7 +76,7 @@ public class SkinGroup : MonoBehaviour {
             skinItem.refresh();
             skinItems.Add(skinItem);
         }
-        isCreat = true;
+        isCreated = true;
     }
 
 }

@@ -30,7 +30,7 @@ public class SkinImageConfig : ScriptableObject
 	/// <summary>
 	/// Needs Deserialize to have run first, as the lookup is not built lazily here.
 	/// </summary>
-	public Sprite GetSkinIocn(string name)
+	public Sprite GetSkinIcon(string name)
 	{
 		Sprite tmp = null;
 		_dicSkin.TryGetValue(name, out tmp);

@@ -142,7 +142,7 @@ public class SkinItem : MonoBehaviour {
         }
         SkinItemInfo skinItemInfo = SkinMgr.Instance.GetSkinItemInfo(index);
         //获得皮肤
-        skinIcon.sprite = Launch.Instance._skinImageConfig.GetSkinIocn(skinItemInfo.itemName);
+        skinIcon.sprite = Launch.Instance._skinImageConfig.GetSkinIcon(skinItemInfo.itemName);
 
         //状态
         stateImage.sprite = normolSp;

@@ -10,7 +10,7 @@ public class SkinSys : MonoBehaviour {
     [Header("汽车模型Pos")]
     public Transform carModePos;
 
-    PillarElementListConfig __carModeListConfig;
+    PillarElementListConfig _carModeListConfig;
     SkinConfig _skinConfig;
 
     public GameObject carMode;
@@ -20,7 +20,7 @@ public class SkinSys : MonoBehaviour {
         Instance = this;
         // Configs come from Launch in Awake, so Launch.Instance must already be set when this
         // object wakes.
-        __carModeListConfig = Launch.Instance._carModeListConfig;
+        _carModeListConfig = Launch.Instance._carModeListConfig;
         _skinConfig = Launch.Instance._skinConfig;
     }
     // Use this for initialization
@@ -35,7 +35,7 @@ public class SkinSys : MonoBehaviour {
             // The previous model is destroyed first so only one stays under carModePos.
             Destroy(carMode);
         }
-        carMode = __carModeListConfig.GetElementPrefab(_skinConfig.GetSkinInfo(index).modeName);
+        carMode = _carModeListConfig.GetElementPrefab(_skinConfig.GetSkinInfo(index).modeName);
 
         carMode.transform.SetParent(carModePos);
         // Zeroing the local transform places the model exactly at carModePos whatever its own

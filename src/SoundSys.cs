@@ -28,7 +28,7 @@ public class SoundSys : MonoBehaviour
     /// Cached on/off flag, read from SoundManager on enable; changes made while active are only
     /// seen after refresh() is called.
     /// </summary>
-    private bool isOppenState = true;
+    private bool isOpenState = true;
 
     private void Awake()
     {
@@ -45,7 +45,7 @@ public class SoundSys : MonoBehaviour
 
     public void refresh()
     {
-        isOppenState = SoundManager.Instance.GetCurVoiceState();
+        isOpenState = SoundManager.Instance.GetCurVoiceState();
     }
 
 
@@ -58,7 +58,7 @@ public class SoundSys : MonoBehaviour
     /// <param name="pitch"></param>
     public void PlaySoundByType(SoundType type, float volume = 1f, float pitch = 1f)
     {
-        if (isOppenState == false)
+        if (isOpenState == false)
         {
             return;
         }
@@ -81,7 +81,7 @@ public class SoundSys : MonoBehaviour
 
     public void PlaySoundTone(int index, float volume = 1f, float pitch = 1f)
     {
-        if (isOppenState == false)
+        if (isOpenState == false)
         {
             return;
         }
@@ -126,7 +126,7 @@ public class SoundSys : MonoBehaviour
     public void PlaySound(AudioClip clip, float volume = 1f, float pitch = 1f)
     {
 
-        if (isOppenState == false)
+        if (isOpenState == false)
         {
             return;
         }

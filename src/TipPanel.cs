@@ -15,7 +15,7 @@ public class TipPanel : MonoBehaviour
         tip = GetComponent<NewUITip>();
     }
 
-    void UpDataInfo(Params.Params param)
+    void UpdateInfo(Params.Params param)
     {
         // A null param keeps the previous sprite; any other param must be a Param_Sprite, or
         // GetSprite throws NotImplementedException.
@@ -51,7 +51,7 @@ public class TipPanel : MonoBehaviour
 
     void cb_updateParam(Params.Params p)
     {
-        UpDataInfo(p);
+        UpdateInfo(p);
     }
 
     public void HandleOnClick()

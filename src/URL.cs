@@ -2,12 +2,12 @@ public class URL
 {
     static string URL_ROOT = System.Environment.GetEnvironmentVariable("RING_SERVER_URL") ?? "http://203.0.113.10:50001/";
     static string GetServerTime_URL = "server_time/";
-    static string PosGameEvent_URL = "app/event/";
+    static string PostGameEvent_URL = "app/event/";
 
     /// <summary>
     /// Each property joins URL_ROOT, which ends in a slash, with a relative path.
     /// </summary>
-    public static string GetServerTimer
+    public static string GetServerTime
     {
         get
         {
@@ -15,11 +15,11 @@ public class URL
         }
     }
 
-    public static string PosGameEvent
+    public static string PostGameEvent
     {
         get
         {
-            return URL_ROOT + PosGameEvent_URL;
+            return URL_ROOT + PostGameEvent_URL;
         }
     }
     

@@ -20,7 +20,7 @@ public class WebManager:MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.G))
         {
-            StartCoroutine(WebGet(URL.GetServerTimer, (string str) =>
+            StartCoroutine(WebGet(URL.GetServerTime, (string str) =>
             {
                 Debug.LogError("callback str : " + str);
             }));
@@ -28,9 +28,9 @@ public class WebManager:MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.P))
         {
-            StartCoroutine(WebPost(URL.PosGameEvent, "1", (string str) =>
+            StartCoroutine(WebPost(URL.PostGameEvent, "1", (string str) =>
             {
-                Debug.LogError("URL.PosGameEvent is : " + URL.PosGameEvent);
+                Debug.LogError("URL.PostGameEvent is : " + URL.PostGameEvent);
                 Debug.LogError("callback str : " + str);
             }));
         }

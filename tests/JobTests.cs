@@ -114,8 +114,8 @@ public class JobTests
     {
         GameScene scene = Play.Start();
         scene.Run("click Start");
-        Play.ShootSafely(() => SceneControl.Instance.Playcoin > 0);
-        int coins = SceneControl.Instance.Playcoin;
+        Play.ShootSafely(() => SceneControl.Instance.PlayCoin > 0);
+        int coins = SceneControl.Instance.PlayCoin;
         Play.ShootIntoObstacle();
         scene.Run("wait 150");
         scene.Run("click Continue");
@@ -290,7 +290,7 @@ public class JobTests
         Assert.Null(RoadMgr.Instance.roadListConfig.GetRoadPrefab("none"));
         Assert.Equal("Obstacle_Long", launch._obstacleTypeConfig.GetObstacleTypeInfo(2).obName);
         Assert.Equal("Obstacle_Long(Clone)", launch._obstacleTypeListConfig.GetElementPrefab("Obstacle_Long").name);
-        Assert.Equal("skin_03", launch._skinImageConfig.GetSkinIocn("skin_03").name);
+        Assert.Equal("skin_03", launch._skinImageConfig.GetSkinIcon("skin_03").name);
         Assert.Equal(3, Play.Segment.pillarElementSpawner._roadItemInfo.pillarElementInfo.coinNum);
     }
 

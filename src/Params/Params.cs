@@ -11,7 +11,7 @@ namespace Params
         public virtual bool GetBool() { throw new System.NotImplementedException(); }
         public virtual string GetString() { throw new System.NotImplementedException(); }
         public virtual Vector3 GetVector3() { throw new System.NotImplementedException(); }
-        public virtual object Getobject() { throw new System.NotImplementedException(); }
+        public virtual object GetObject() { throw new System.NotImplementedException(); }
         public virtual System.Action GetDel() { throw new System.NotImplementedException(); }
         public virtual Sprite GetSprite() { throw new System.NotImplementedException(); }
     }
@@ -115,7 +115,7 @@ namespace Params
     {
         public Param_object(object t) : base(t) { }
 
-        public override object Getobject()
+        public override object GetObject()
         {
             return mVal;
         }
