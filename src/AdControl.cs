@@ -45,7 +45,7 @@ public class AdControl : MonoBehaviour {
 		string cbID = ResultArr[0];
 		string isSuccess = ResultArr[1];
 		int cbId_int = int.Parse(cbID);
-		bool isSuccess_b=isSuccess=="1"?true:false;
+		bool isSuccess_b=isSuccess=="1";
 		Debug.LogError("AndroidCallBcak cbID "+cbID +"isSuccess  "+isSuccess_b);
         switch(cbId_int){
             case (int)EventCode.revive:

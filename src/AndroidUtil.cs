@@ -95,8 +95,7 @@ public class AndroidUtil {
 	{
         UnityEngine.Debug.LogError("ExitGame");
 		// Yields 0 when the native call fails.
-		int result = UtilMethod<int>(0,"ExitGame");
-		return result;
+		return UtilMethod<int>(0,"ExitGame");
 	}
 
 	//开始震动

@@ -112,7 +112,7 @@ public class MainWindow : MonoBehaviour
     private void Refresh()
     {
         _levelText.text = "关卡 " + SceneControl.Instance.CurLevel;
-        _jewelText.text = GoldMgr.Instance.GetCoin.ToString(); ;
+        _jewelText.text = GoldMgr.Instance.GetCoin.ToString();
         _voiceImage.sprite = SoundManager.Instance.GetSoundEffectStatus ? openSprite : closeSprite;
         // When ads are off, the free-gem button is always hidden.
         if (Launch.isShowAD)
@@ -133,7 +133,6 @@ public class MainWindow : MonoBehaviour
     private System.Collections.Generic.HashSet<int> RandomNumber(int num)
     {
         System.Collections.Generic.HashSet<int> list = new System.Collections.Generic.HashSet<int>();
-        int i = 0;
         while (list.Count < num)
         {
             int nValue = Random.Range(0, 36);
@@ -142,7 +141,6 @@ public class MainWindow : MonoBehaviour
                 Debug.LogError("nValue == " + nValue);
             }
             list.Add(nValue);
-            i++;
         }
         return list;
     }

@@ -37,7 +37,7 @@ public class PillarElementListConfig : ScriptableObject
 			Debugger.LogError("Cannot find Road Prefab with name " + name);
 			return null;
 		}
-		return (GameObject)GameObject.Instantiate(tmp);
+		return GameObject.Instantiate(tmp);
 	}
 
 	/// <summary>

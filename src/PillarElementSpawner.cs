@@ -91,7 +91,6 @@ public class PillarElementSpawner : MonoBehaviour
 
     IEnumerator SpawnerType1()
     {
-        int curCoinNum = _info.coinNum;
         HashSet<int> randomDatas = HashSetRandom();
         for (int i = 0; i < elementCount; i++)
         {
@@ -108,7 +107,7 @@ public class PillarElementSpawner : MonoBehaviour
             }
             go.transform.SetParent(transform);
             go.transform.localPosition = Vector3.zero;
-            go.transform.localScale = new Vector3(1, 1, 1);
+            go.transform.localScale = Vector3.one;
             // Type 1 lays the bricks out clockwise with no scale tween; type 2 lays them
             // counter-clockwise, grows each one in, and places them more slowly. Firing is enabled
             // only after all 36 are placed.
@@ -119,7 +118,6 @@ public class PillarElementSpawner : MonoBehaviour
 
     IEnumerator SpawnerType2()
     {
-        int curCoinNum = _info.coinNum;
         HashSet<int> randomDatas = HashSetRandom();
         for (int i = 0; i < elementCount; i++)
         {
@@ -175,7 +173,6 @@ public class PillarElementSpawner : MonoBehaviour
             }
             return arr;
         }
-        int lastTime = 0;
         // Rejection sampling; it ends because coin is below 36 here.
         while (arr.Count < coin)
         {
@@ -184,7 +181,6 @@ public class PillarElementSpawner : MonoBehaviour
             {
                 arr.Add(random);
             }
-            lastTime++;
         }
         return arr;
     }
@@ -267,7 +263,7 @@ public class PillarElementSpawner : MonoBehaviour
 
     private void CreateParticle(Vector3 pos)
     {
-        var go = GameObject.Instantiate(particleGo) as GameObject;
+        var go = GameObject.Instantiate(particleGo);
         go.transform.SetParent(null);
         go.transform.position = pos;
     }

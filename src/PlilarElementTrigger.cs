@@ -81,7 +81,7 @@ public class PlilarElementTrigger : MonoBehaviour
 
     private void CreateParticle()
     {
-        var go = GameObject.Instantiate(particleGo) as GameObject;
+        var go = GameObject.Instantiate(particleGo);
         var particle = go.transform.GetChild(0).GetComponent<ParticleSystem>();
         // Gives the debris the brick's own material, so bonus bricks shatter in the bonus
         // material.

@@ -93,10 +93,10 @@ public class RPlayer : MonoBehaviour
                         animation.CrossFade("FireBall", 0.1f);
 
                         // Skin indices start at 1, so the prefab for skin n sits at n - 1.
-                        GameObject shell = Instantiate(ShellPrefab[SkinMgr.Instance.CurSkinIndex - 1]) as GameObject;
+                        GameObject shell = Instantiate(ShellPrefab[SkinMgr.Instance.CurSkinIndex - 1]);
                         shell.transform.position = firePos.position;
                         shell.GetComponent<Rigidbody>().solverIterations = 255;
-                        shell.GetComponent<Rigidbody>().AddForce(base.transform.forward * InitialSpeed, ForceMode.VelocityChange);
+                        shell.GetComponent<Rigidbody>().AddForce(transform.forward * InitialSpeed, ForceMode.VelocityChange);
                         if (_roadType == RoadType.BonusStage)
                         {
                             shellNum--;

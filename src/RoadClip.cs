@@ -32,7 +32,7 @@ public class RoadClip : MonoBehaviour
     {
         // Reuses a RoadItemGround already on the spawn point, or adds one, so the level's item
         // data has somewhere to live.
-        RoadItemGround ground = roadItemGround.gameObject.GetComponent<RoadItemGround>(); ;
+        RoadItemGround ground = roadItemGround.gameObject.GetComponent<RoadItemGround>();
         if (ground == null)
         {
             ground = roadItemGround.gameObject.AddComponent<RoadItemGround>();

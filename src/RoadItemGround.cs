@@ -29,11 +29,11 @@ public class RoadItemGround : MonoBehaviour
             // Only the last piece gets true. With no children, an empty list comes back.
             if (i == array.Length - 1)
             {
-                array[i].InitData(roadItemInfos[i], true); ;
+                array[i].InitData(roadItemInfos[i], true);
             }
             else
             {
-                array[i].InitData(roadItemInfos[i], false); ;
+                array[i].InitData(roadItemInfos[i], false);
             }
         }
         return roadItems;

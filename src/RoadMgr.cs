@@ -91,7 +91,6 @@ public class RoadMgr : MonoBehaviour
         StartCoroutine(RPlayer.Instance.moveCarAnimation(roadItems[_curRoadItemIndex].movePos.position, () =>
          {
              roadItems[_curRoadItemIndex].StartSpawner();
-             return;
          }));
     }
 

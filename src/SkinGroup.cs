@@ -62,15 +62,15 @@ public class SkinGroup : MonoBehaviour {
     {
         int length = SkinMgr.Instance.GetSkinTotalNumber();
         
-        // j stays 1, so j + i requests skin ids 1..length in order.
-        for (int i = 0,j = i+1; i < length; i++)
+        // Skin ids start at 1, so slot i requests id i + 1.
+        for (int i = 0; i < length; i++)
         {
             GameObject item = GameObject.Instantiate(itemPrefab);
             item.SetActive(true);
             item.transform.SetParent(transform);
             item.transform.localScale = Vector3.one;
             SkinItem skinItem = item.GetComponent<SkinItem>();
-            SkinItemInfo skinItemInfo = SkinMgr.Instance.GetSkinItemInfo(j + i);
+            SkinItemInfo skinItemInfo = SkinMgr.Instance.GetSkinItemInfo(i + 1);
             skinItem.index = skinItemInfo.index;
             skinItem.skinGroup = this;
             skinItem.refresh();

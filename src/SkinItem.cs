@@ -84,11 +84,9 @@ public class SkinItem : MonoBehaviour {
         else
         {
 
-            int price = skinItemInfo.price;
-
             if (skinItemInfo.getType == SkinType.jewel)
             {
-                ExpendMgr.Instance.Buy(price, (isSuccess) =>
+                ExpendMgr.Instance.Buy(skinItemInfo.price, (isSuccess) =>
                 {
                     if (isSuccess)
                         {

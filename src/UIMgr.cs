@@ -76,8 +76,7 @@ public class UIMgr : MonoBehaviour
     {
         for (int i = 0; i < uiWindows.Length; i++)
         {
-            NewUIWindow w = null;
-            w = uiWindows[i];
+            NewUIWindow w = uiWindows[i];
             UIWindowID id = w.window;
             // If two entries share an id, the first in the array wins and later ones are ignored.
             if (!_dicWindow.TryGetValue(id, out w))
@@ -87,8 +86,7 @@ public class UIMgr : MonoBehaviour
         }
         for (int i = 0; i < uiTips.Length; i++)
         {
-            NewUITip w = null;
-            w = uiTips[i];
+            NewUITip w = uiTips[i];
             UITipId id = w.tip;
             if (!_dicTip.TryGetValue(id, out w))
             {
@@ -97,8 +95,7 @@ public class UIMgr : MonoBehaviour
         }
         for (int i = 0; i < uiDlgs.Length; i++)
         {
-            NewUIDlg w = null;
-            w = uiDlgs[i];
+            NewUIDlg w = uiDlgs[i];
             UIDlgId id = w.dlg;
             if (!_dicDlg.TryGetValue(id, out w))
             {
@@ -135,6 +132,6 @@ public class UIMgr : MonoBehaviour
     {
         // Show runs before SetParam on the same tip.
         _dicTip[id].Show();
-        _dicTip[id].GetComponent<NewUITip>().SetParam(p);
+        _dicTip[id].SetParam(p);
     }
 }

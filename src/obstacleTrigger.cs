@@ -48,7 +48,7 @@ public class obstacleTrigger : MonoBehaviour
 
     private void CreateParticle()
     {
-        GameObject ga = Instantiate(particleGo) as GameObject;
+        GameObject ga = Instantiate(particleGo);
         ga.transform.SetParent(null);
         // Spawned unparented so it stays put when this obstacle moves or is destroyed.
         ga.transform.position = transform.position + new Vector3(0, 1.5f, -0.5f);
